@@ -51,6 +51,7 @@ namespace Welririx.AssetManagement.Tests
         {
             AppletHost host = NewFailure("F700");
             host.Press("NavigationBar1", "OnAssetTypeAdd");
+            Assert.Equal("0 [hidden]", host.Control("ddbAssetType") + host.Control("ebUnitType"));
             host.Enter("ddbAssetType", "100");
             host.Press("ddbAssetType", "OnAssetTypeChanged");
             Assert.EndsWith("[hidden]", host.Control("ebUnitType"));

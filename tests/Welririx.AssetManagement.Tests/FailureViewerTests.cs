@@ -84,5 +84,30 @@ namespace Welririx.AssetManagement.Tests
             Assert.Equal("F200", host.Control("ebFailCode"));
             Assert.Equal("Changed", Host.Rows("Failures", "FailureDefinitionKey = 3")[0]["Description"]);
         }
+
+        [Fact]
+        public void ViewerPopups_FillTheUnitTypeAndTheFeature()
+        {
+            AppletHost host = Host.Open();
+            host.Open("FailureDefinitionViewerApplet", 2);
+            host.Press("gAssetType", "OnAssetTypeUpd", 2);
+            Assert.StartsWith("10 (1=System, 10=Sign,", host.Control("ddbAssetType"));
+            host.Enter("ebUnitType", "ST");
+            host.Press("ebUnitType", "UnitTypePopup");
+            Assert.Contains("popup: Welririx.AssetManagement.AgencyDefined.AgencyUnitTypePopupApplet(10, ST)", host.Show());
+            host.Close("STOP");
+            Assert.Equal("STOP", host.Control("ebUnitType"));
+
+            host.Enter("ddbAssetType", "101");
+            host.Press("ebUnitType", "UnitTypePopup");
+            Assert.Contains("popup: Welririx.AssetManagement.Linear.LinearAsset(LinearAsset.UnitType.Code)", host.Show());
+            host.Close("Code=RAIL");
+            host.Enter("ddbAssetType", "100");
+            host.Press("ddbAssetType", "OnAssetTypeChanged");
+            host.Enter("ddbRWType", "Element");
+            host.Press("ebFeature", "OnFeaturePopup");
+            host.Close(3);
+            Assert.Equal("CURB", host.Control("ebFeature"));
+        }
     }
 }

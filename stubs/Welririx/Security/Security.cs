@@ -6,12 +6,6 @@ namespace Welririx.Security
     /// </summary>
     public sealed class User
     {
-        public User(string name)
-        {
-            this.Name = name;
-        }
-
-        public string Name { get; }
     }
 
     /// <summary>

@@ -41,7 +41,7 @@ namespace Welririx.UI.Web
         {
             DataStore.Open(schemaPath, dataPath);
             this.ViewPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Views");
-            this.User = new User(Environment.UserName);
+            this.User = new User();
         }
 
         internal string ViewPath { get; }

@@ -195,6 +195,5 @@ namespace Welririx.UI.Web.Controls
 
     public class RadioButton : WebServerControl
     {
-        public string Text { get; set; }
     }
 }
