@@ -4,6 +4,8 @@ namespace Welririx.AssetManagement
     using System.Linq;
     using Welririx.Core;
     using Welririx.Core.Business;
+    using Welririx.Core.Collections;
+    using Welririx.Security;
 
     /// <summary>
     /// An asset type: product-defined (system) or agency-defined. Its description follows its code.
@@ -87,7 +89,7 @@ namespace Welririx.AssetManagement
         IAssetTypeCollection GetPurchasedAssetTypesCollection();
     }
 
-    public class AssetTypeCollection : Welririx.Core.Collections.ComponentCollection, IAssetTypeCollection
+    public class AssetTypeCollection : ComponentCollection, IAssetTypeCollection
     {
         public override Result Load()
         {
@@ -97,7 +99,7 @@ namespace Welririx.AssetManagement
         public IAssetTypeCollection GetPurchasedAssetTypesCollection()
         {
             AssetTypeCollection purchased = new AssetTypeCollection();
-            purchased.Items.AddRange(this.Items.Where(item => Welririx.Security.Licence.IsModulePurchased(((AssetType)item).Moniker)));
+            purchased.Items.AddRange(this.Items.Where(item => Licence.IsModulePurchased(((AssetType)item).Moniker)));
             return purchased;
         }
     }

@@ -98,10 +98,13 @@ namespace Welririx.AssetManagement
         public Result AddFailureDefn()
         {
             Result result = this.Insert();
-            foreach (IAssetFailure assetFailure in this.ProcessCollectionsRecursively ? this.AssetFailures : new AssetFailureCollection())
+            if (this.ProcessCollectionsRecursively)
             {
-                assetFailure.FailureDefinition.FailureDefinitionKey = this.FailureDefinitionKey;
-                result += assetFailure.AddAssetFailure();
+                foreach (IAssetFailure assetFailure in this.AssetFailures)
+                {
+                    assetFailure.FailureDefinition.FailureDefinitionKey = this.FailureDefinitionKey;
+                    result += assetFailure.AddAssetFailure();
+                }
             }
             return result;
         }
@@ -112,9 +115,12 @@ namespace Welririx.AssetManagement
         public override Result Update()
         {
             Result result = base.Update();
-            foreach (IAssetFailure assetFailure in this.ProcessCollectionsRecursively ? this.AssetFailures : new AssetFailureCollection())
+            if (this.ProcessCollectionsRecursively)
             {
-                result += assetFailure.UpdateAssetFailure();
+                foreach (IAssetFailure assetFailure in this.AssetFailures)
+                {
+                    result += assetFailure.UpdateAssetFailure();
+                }
             }
             return result;
         }
