@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Welririx.UI.Web;
 using Xunit;
 
@@ -128,13 +129,19 @@ namespace Welririx.AssetManagement.Tests
         }
 
         [Fact]
-        public void WorkOrders_CountOnlyWhenInitiatedInsideTheRange()
+        public void WorkOrders_CountOnlyWhenInitiatedInsideTheRange_TheEndDateIncluded()
         {
-            AppletHost host = Analyse("2020-03-15", "2021-07-02");
+            AppletHost host = Analyse("2020-03-15", "2021-07-01");
             Assert.Contains("| Sign | Sign #S-1 | STOP | 1 |", host.Show());
             host.Press("gAssets", "OnFailuresZoom", 4);
             Assert.Contains("WO-1001", host.Show());
             Assert.DoesNotContain("WO-1002", host.Show());
+
+            host = Analyse("2020-03-15", "2021-07-02");
+            Assert.Contains("| Sign | Sign #S-1 | STOP | 2 |", host.Show());
+            Assert.EndsWith(" | 0.25", host.Show().Split('\n').Single(line => line.Contains("Group failures:")).TrimEnd('\r'));
+            host.Press("gAssets", "OnFailuresZoom", 4);
+            Assert.Contains("WO-1002", host.Show());
         }
     }
 }

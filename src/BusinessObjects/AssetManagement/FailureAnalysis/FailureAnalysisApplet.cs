@@ -330,7 +330,7 @@ namespace Welririx.AssetManagement
 									//grab only asset failure
 									if(objWo.IsAssetFailure)
 									//filter wo by month
-									if((objWo.InitiatedDateTime > start) && (objWo.InitiatedDateTime < end))
+									if((objWo.InitiatedDateTime > start) && (objWo.InitiatedDateTime < end.AddDays(1)))
 									{
 										//check if it's a sub failure type
 										if(grpFail.FailureDefinitionKey > 1)
@@ -506,7 +506,7 @@ namespace Welririx.AssetManagement
 							{
 								if(objWo.IsAssetFailure)
 									//filter wo by month
-									if((objWo.InitiatedDateTime > start) && (objWo.InitiatedDateTime < end))
+									if((objWo.InitiatedDateTime > start) && (objWo.InitiatedDateTime < end.AddDays(1)))
 									{
 										//check if it's a sub failure type
 										if(grpFail.FailureDefinitionKey > 1)

@@ -55,7 +55,7 @@ namespace Welririx.AssetManagement
                 {
                     foreach (IWorkOrder workOrder in WOHelper)
                     {
-                        if (workOrder.InitiatedDateTime > StartDate && workOrder.InitiatedDateTime < EndDate)
+                        if (workOrder.InitiatedDateTime > StartDate && workOrder.InitiatedDateTime < EndDate.AddDays(1))
                         {
                             if (FailDefnKey > 1)
                             {
