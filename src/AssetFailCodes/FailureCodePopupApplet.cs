@@ -19,9 +19,9 @@ namespace Welririx.AssetManagement
         {
             Result res = Result.Success;
             DataTable TempTable = new DataTable();
-            this.GetFailureCodeDataTable(iAssetType, sUnitType, TempTable);
+            res = this.GetFailureCodeDataTable(iAssetType, sUnitType, TempTable);
 
-            res = InitView(true, true, PagePath + "/FailureCodePopup.ascx", TempTable);
+            res += InitView(true, true, PagePath + "/FailureCodePopup.ascx", TempTable);
 
             return res;
         }
@@ -92,7 +92,7 @@ namespace Welririx.AssetManagement
                     }
                 }
             }
-            return Result.Success;
+            return res;
         }
 
         #endregion

@@ -116,7 +116,7 @@ namespace Welririx.AssetManagement
             {
                 result = OnLoadAssetTypeGrid();
                 #region Set the enabled state of buttons
-                result = base.InitialLoad();
+                result += base.InitialLoad();
                 #endregion
             }
             return result;

@@ -64,7 +64,7 @@ namespace Welririx.AssetManagement
 				itemAssetFail.Label = labelCode;
 				string Fail = "";
 				//Retrieve groups Failure history. If <60 months, by month. If >=60 months, by year.
-				retVal = GetGroupFailures(out Fail);
+				retVal += GetGroupFailures(out Fail);
 
 				SaveStateValue(m_GROUPFAIL, Fail);
 				if(Fail.Length > 1 && Fail != null)
@@ -141,7 +141,7 @@ namespace Welririx.AssetManagement
 						uomDropDownBox.DefaultValue = Preferences[m_Pref_LengthUOM].ToString();
 				}
 			}
-			retVal = base.InitialLoad();
+			retVal += base.InitialLoad();
 			return retVal;
 		}
 		protected override Result SetDefaultValues()
@@ -210,7 +210,7 @@ namespace Welririx.AssetManagement
 						retVal += LoadLocalString(ref labelCode, "InvalidGroupID");
 						retVal += SetValidationMessage("ebGroupID",labelCode);
 					}
-					else
+					else if(retVal.IsSuccess)
 					{
 						if(grpFail.Failure.Trim() == "")
 						{

@@ -48,7 +48,7 @@ namespace Welririx.AssetManagement
             {
                 WOHelper.Asset = AssetKey;
                 WOHelper.IsAssetFailure = true;
-                result = WOHelper.Load(); 
+                result += WOHelper.Load(); 
                 IWorkOrder wo;
                 IWorkOrder newWo;
                 if (result.IsSuccess && !result.IsNoDataFound)
@@ -68,7 +68,7 @@ namespace Welririx.AssetManagement
                                         if (wo == null)
                                             break;
                                         wo.CopyFrom(workOrder); 
-                                        result = newWOHelper.Add(wo); 
+                                        result += newWOHelper.Add(wo); 
                                         break;
                                     }
                                 }
@@ -80,7 +80,7 @@ namespace Welririx.AssetManagement
                                 if (newWo != null)
                                 {
                                     newWo.CopyFrom(workOrder); 
-                                    result = newWOHelper.Add(newWo); 
+                                    result += newWOHelper.Add(newWo); 
                                 } 
                             }
                         }
@@ -88,7 +88,7 @@ namespace Welririx.AssetManagement
                 }
             }
             //This method calls the grid page used to show the work orders
-            result = this.OpenWindow(PagePath + "/AssetFailuresGrid.aspx", 500, 436);
+            result += this.OpenWindow(PagePath + "/AssetFailuresGrid.aspx", 500, 436);
             return result;
         }
       

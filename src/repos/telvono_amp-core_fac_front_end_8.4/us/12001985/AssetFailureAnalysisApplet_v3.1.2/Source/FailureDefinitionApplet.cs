@@ -105,7 +105,7 @@ namespace Welririx.AssetManagement
                     }
                 }
             }
-            bResult = base.InitialLoad();
+            bResult += base.InitialLoad();
             return bResult;
         }
 
@@ -349,7 +349,7 @@ namespace Welririx.AssetManagement
                         {
                             failure.AssetFailures.RemoveByKey(assetFail.FailureAssetKey);
                             result = newAssetFail.CopyFrom(assetFail);
-                            result = failure.AssetFailures.Add(newAssetFail);
+                            result += failure.AssetFailures.Add(newAssetFail);
                             if (result.IsSuccess)
                             {
                                 this.CloseModalView("OnLoadAssetTypeGrid");
