@@ -6,7 +6,7 @@ using Xunit;
 namespace Welririx.AssetManagement.Tests
 {
     /// <summary>
-    /// Jobs 8-10: failure analysis of an asset group, and failures per asset.
+    /// Failure analysis of an asset group, and failures per asset.
     /// </summary>
     public class FailureAnalysisTests
     {

@@ -5,7 +5,7 @@ using Xunit;
 namespace Welririx.AssetManagement.Tests
 {
     /// <summary>
-    /// Jobs 1-3: define a failure, its asset types, and the unit type and feature popups.
+    /// Define a failure, its asset types, and the unit type and feature popups.
     /// </summary>
     public class FailureDefinitionTests
     {

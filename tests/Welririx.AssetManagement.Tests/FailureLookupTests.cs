@@ -4,7 +4,7 @@ using Xunit;
 namespace Welririx.AssetManagement.Tests
 {
     /// <summary>
-    /// Jobs 6-7: look up failures, and the failure code popup.
+    /// Look up failures, and the failure code popup.
     /// </summary>
     public class FailureLookupTests
     {

@@ -5,7 +5,7 @@ using Xunit;
 namespace Welririx.AssetManagement.Tests
 {
     /// <summary>
-    /// Jobs 4-5: view and edit a stored failure definition.
+    /// View and edit a stored failure definition.
     /// </summary>
     public class FailureViewerTests
     {
