@@ -35,9 +35,9 @@ namespace Welririx.AssetManagement
         /// </summary>		
         public override Result InitView()
         {
-            Result bResult = Result.Success;
-            bResult = this.SetViewPage(this.PagePath + "/FailureDefinition.aspx");
-            return bResult;
+            Result result = Result.Success;
+            result = this.SetViewPage(this.PagePath + "/FailureDefinition.aspx");
+            return result;
         }
         /// <summary>
         /// Initial Load of View Page 
@@ -45,42 +45,42 @@ namespace Welririx.AssetManagement
         /// <returns></returns>
         protected override Result InitialLoad()
         {
-            Result bResult = Result.Success;
+            Result result = Result.Success;
             if (Page.ViewPage == "AssetTypeDefinition.aspx")
             {
                 string strFeature = "";
                 IAssetFailure assetFail = (IAssetFailure)CompList.GetByID(m_ASSETFAIL);
                 if (assetFail != null)
                 {
-                    if (assetFail.AssetType.AssetType > 1)
+                    if (assetFail.AssetType.AssetType > (int)Welririx.Core.AssetType.System)
                     {
                         
-                        bResult = OnAssetTypeChanged(assetFail.AssetType.AssetType.ToString());
-                        if (bResult.IsSuccess && assetFail.AssetType.AssetType == 100)
+                        result = OnAssetTypeChanged(assetFail.AssetType.AssetType.ToString());
+                        if (result.IsSuccess && assetFail.AssetType.AssetType == (int)Welririx.Core.AssetType.Roadway)
                         {
                             switch (assetFail.AssetFeatureType)
                             {
                                 case LinearFeatureType.RoadwayElement:
                                     Welririx.AssetManagement.Roadway.IElementType roadElement = (IElementType)this.NewComponent("Welririx.AssetManagement.Roadway.ElementType");
-                                    ((IElementTypeBase)roadElement).ElementKey = assetFail.AssetFeature;
+                                    roadElement.ElementKey = assetFail.AssetFeature;
                                     roadElement.LoadByKey();
-                                    strFeature = ((IElementTypeBase)roadElement).Code;
+                                    strFeature = roadElement.Code;
                                     SetControlValue("ddbRWType", "Element");
                                     break;
 
                                 case LinearFeatureType.RoadwayLane:
                                     Welririx.AssetManagement.Roadway.ILaneType roadLane = (ILaneType)this.NewComponent("Welririx.AssetManagement.Roadway.LaneType");
-                                    ((ILaneTypeBase)roadLane).LaneKey = assetFail.AssetFeature;
+                                    roadLane.LaneKey = assetFail.AssetFeature;
                                     roadLane.LoadByKey();
-                                    strFeature = ((ILaneTypeBase)roadLane).Code;
+                                    strFeature = roadLane.Code;
                                     SetControlValue("ddbRWType", "Lane");
                                     break;
 
                                 case LinearFeatureType.RoadwayMarking:
                                     Welririx.AssetManagement.Roadway.IMarkingType roadMarking = (IMarkingType)this.NewComponent("Welririx.AssetManagement.Roadway.MarkingType");
-                                    ((IMarkingTypeBase)roadMarking).MarkingKey = assetFail.AssetFeature;
+                                    roadMarking.MarkingKey = assetFail.AssetFeature;
                                     roadMarking.LoadByKey();
-                                    strFeature =  ((IMarkingTypeBase)roadMarking).Code;
+                                    strFeature = roadMarking.Code;
                                     SetControlValue("ddbRWType", "Marking");
                                     break;
                                 default:
@@ -99,14 +99,14 @@ namespace Welririx.AssetManagement
                             IComponentCollection compAType = CompList.GetByID(m_ASSETTYPE) as IComponentCollection;
                             if (compAType != null && compAType.Count > 0)
                             { aType = compAType[0].GetProperty(ddbAssetType.ListBindValueProperty); 
-                            bResult += OnAssetTypeChanged(Converter.CastToString(aType));
+                            result += OnAssetTypeChanged(Converter.CastToString(aType));
                             }
                         }
                     }
                 }
             }
-            bResult += base.InitialLoad();
-            return bResult;
+            result += base.InitialLoad();
+            return result;
         }
 
         /// <summary>
@@ -133,12 +133,12 @@ namespace Welririx.AssetManagement
                 {
                     this.CompList.Add(assetFail, m_ASSETFAIL);
                 }
-                // Get node list
-                IAssetTypeCollection nodeList = this.NewComponent<IAssetTypeCollection>();
-                result += nodeList.Load();
+                // Get the asset types
+                IAssetTypeCollection assetTypes = this.NewComponent<IAssetTypeCollection>();
+                result += assetTypes.Load();
                 if (result.IsSuccess)
                 {                    
-                    this.CompList.Add(nodeList.GetPurchasedAssetTypesCollection(), m_ASSETTYPE);
+                    this.CompList.Add(assetTypes.GetPurchasedAssetTypesCollection(), m_ASSETTYPE);
                 }
             }
             return result;
@@ -299,7 +299,7 @@ namespace Welririx.AssetManagement
             IFailure failure = (IFailure)this.CompList.GetByID(m_FAILURE);
             if (assetFail != null && failure != null && IsValidFeatureType())
             {
-                if (assetFail.AssetType.AssetType == 100)
+                if (assetFail.AssetType.AssetType == (int)Welririx.Core.AssetType.Roadway)
                 {
                     string strAssetFeatureType = this.GetControlValue("ddbRWType") as string;
                     switch (strAssetFeatureType) 
@@ -386,7 +386,7 @@ namespace Welririx.AssetManagement
             if (assetFail != null)
             {
                 string strAssetType = (string) this.GetControlValue("ddbAssetType");
-                if (strAssetType == 100.ToString())
+                if (strAssetType == ((int)Welririx.Core.AssetType.Roadway).ToString())
                 {
                     string strFeature = (string)this.GetControlValue("ebFeature");
                     if (strFeature != null && strFeature.Length > 0)
@@ -506,7 +506,7 @@ namespace Welririx.AssetManagement
             {
                 if (sTypeCode != null && sTypeCode != "" && sTypeCode != "1")
                 {
-                    if (sTypeCode == 100.ToString())
+                    if (sTypeCode == ((int)Welririx.Core.AssetType.Roadway).ToString())
                     {
                         result += this.SetControlAttribute("ebUnitType", "Visible", false);
                         result += this.SetControlAttribute("ddbRWType", "Visible", true);
@@ -549,7 +549,7 @@ namespace Welririx.AssetManagement
                 {
                     result += this.OpenAgencyAssetUnitTypePopup(assetType.AssetType);
                 }
-                else if (assetType.AssetType == 100)
+                else if (assetType.AssetType == (int)Welririx.Core.AssetType.Roadway)
                 {
                     result += this.OpenGenericSearchWindow(ReturnFromUnitTypePopup, true, true, "Welririx.AssetManagement.Roadway.Roadway", "Roadway.RoadwayDefinition.RoadwayType");
                 }
@@ -622,7 +622,7 @@ namespace Welririx.AssetManagement
             object[] args = new object[1];
             args[0] = true;
             string strAssetType = (string)this.GetControlValue("ddbAssetType");
-            if (strAssetType == 100.ToString())
+            if (strAssetType == ((int)Welririx.Core.AssetType.Roadway).ToString())
             {
                 string strAssetFeatureType = this.GetControlValue("ddbRWType") as string;
                 switch (strAssetFeatureType)
@@ -660,7 +660,7 @@ namespace Welririx.AssetManagement
             {
                 marking.MarkingKey = 1;
             }
-            result = (Result)marking.LoadByKey();
+            result = marking.LoadByKey();
             result = this.SetControlValue("ebFeature", marking.Code);
             return result;
         }
@@ -673,17 +673,17 @@ namespace Welririx.AssetManagement
         public Result ElementTypePopupClosed(params object[] val)
         {
             Result result = Result.Success;
-            Welririx.AssetManagement.Roadway.IElementType elemtent = (IElementType)this.NewComponent("Welririx.AssetManagement.Roadway.ElementType");
+            Welririx.AssetManagement.Roadway.IElementType element = (IElementType)this.NewComponent("Welririx.AssetManagement.Roadway.ElementType");
             if (val.Length > 0)
             {
-                elemtent.ElementKey = (int)val[0];
+                element.ElementKey = (int)val[0];
             }
             else
             {
-                elemtent.ElementKey = 1;
+                element.ElementKey = 1;
             }
-            result = (Result)elemtent.LoadByKey();
-            result = this.SetControlValue("ebFeature", elemtent.Code);
+            result = element.LoadByKey();
+            result = this.SetControlValue("ebFeature", element.Code);
             return result;
         }
 
@@ -704,7 +704,7 @@ namespace Welririx.AssetManagement
             {
                 lane.LaneKey = 1;
             }
-            result = (Result)lane.LoadByKey();
+            result = lane.LoadByKey();
             result = this.SetControlValue("ebFeature", lane.Code);
             return result;
         }
@@ -722,7 +722,7 @@ namespace Welririx.AssetManagement
             Result result = Result.Success;
             Welririx.AssetManagement.IFailure fail = (IFailure)this.NewComponent("Welririx.AssetManagement.Failure");
             fail.Failure = Code;
-            result = (Result)fail.LoadByID();
+            result = fail.LoadByID();
             return !result.IsNoDataFound;
         }
 
@@ -741,7 +741,7 @@ namespace Welririx.AssetManagement
 
             Welririx.AssetManagement.IFailure fail = (IFailure)this.NewComponent("Welririx.AssetManagement.Failure");
             fail.Failure = Code;
-            result = (Result)fail.LoadByID();
+            result = fail.LoadByID();
             if (result.IsSuccess && !result.IsNoDataFound &&
                 fail.FailureDefinitionKey != key)
             {
@@ -778,9 +778,9 @@ namespace Welririx.AssetManagement
                     if (result.IsSuccess)
                     {
                         this.ReturnToHomePage();
-                        string strClearFeild = "FailureSaved";
-                        result += this.LoadLocalString(ref strClearFeild, "FailureSaved");
-                        this.OpenMessageBox(strClearFeild);
+                        string strFailureSaved = "FailureSaved";
+                        result += this.LoadLocalString(ref strFailureSaved, "FailureSaved");
+                        this.OpenMessageBox(strFailureSaved);
                     }
                 }
                 else

@@ -69,21 +69,21 @@ namespace Welririx.AssetManagement
                         {
                             switch (assetfail.AssetFeatureType)
                             {
-                                case (LinearFeatureType.ROADWAY_ELEMENT):
+                                case (LinearFeatureType.RoadwayElement):
                                     IElementType element = NewComponent("Welririx.AssetManagement.Roadway.ElementType") as IElementType;
                                     element.ElementKey = assetfail.AssetFeature;
                                     element.LoadByKey();
                                     Code = element.Code;
                                     SetControlValue("ddbRWType", "Element");
                                     break;
-                                case (LinearFeatureType.ROADWAY_LANE):
+                                case (LinearFeatureType.RoadwayLane):
                                     ILaneType lane = NewComponent("Welririx.AssetManagement.Roadway.LaneType") as ILaneType;
                                     lane.LaneKey = assetfail.AssetFeature;
                                     lane.LoadByKey();
                                     Code = lane.Code;
                                     SetControlValue("ddbRWType", "Lane");
                                     break;
-                                case (LinearFeatureType.ROADWAY_MARKING):
+                                case (LinearFeatureType.RoadwayMarking):
                                     IMarkingType marking = NewComponent("Welririx.AssetManagement.Roadway.MarkingType") as IMarkingType;
                                     marking.MarkingKey = assetfail.AssetFeature;
                                     marking.LoadByKey();
@@ -99,13 +99,13 @@ namespace Welririx.AssetManagement
                     }
                     else
                     {
-                        DropDownBox southBox = FindControl("ddbAssetType") as DropDownBox;
-                        if (southBox != null)
+                        DropDownBox ddbAssetType = FindControl("ddbAssetType") as DropDownBox;
+                        if (ddbAssetType != null)
                         {
-                            IComponentCollection locations = CompList.GetByID(m_ASSETTYPE) as IComponentCollection;
-                            if (locations != null && locations.Count > 0)
+                            IComponentCollection assetTypes = CompList.GetByID(m_ASSETTYPE) as IComponentCollection;
+                            if (assetTypes != null && assetTypes.Count > 0)
                             {
-                                object val = locations[0].GetProperty(southBox.ListBindValueProperty);
+                                object val = assetTypes[0].GetProperty(ddbAssetType.ListBindValueProperty);
                                 result += OnAssetTypeChanged(Welririx.Core.Converter.CastToString(val));
                             }
                         }
@@ -228,7 +228,7 @@ namespace Welririx.AssetManagement
                     FeatureCode = "";
                     switch (af.AssetFeatureType)
                     {
-                        case (LinearFeatureType.ROADWAY_ELEMENT):
+                        case (LinearFeatureType.RoadwayElement):
                             result += LoadLocalString(ref FeatureType, "LinearTypeElement");
                             IElementType element = NewComponent("Welririx.AssetManagement.Roadway.ElementType") as IElementType;
                             if (element != null)
@@ -241,7 +241,7 @@ namespace Welririx.AssetManagement
                                 }
                             }
                             break;
-                        case (LinearFeatureType.ROADWAY_LANE):
+                        case (LinearFeatureType.RoadwayLane):
                             result += LoadLocalString(ref FeatureType, "LinearTypeLane");
                             ILaneType lane = NewComponent("Welririx.AssetManagement.Roadway.LaneType") as ILaneType;
                             if (lane != null)
@@ -254,7 +254,7 @@ namespace Welririx.AssetManagement
                                 }
                             }
                             break;
-                        case (LinearFeatureType.ROADWAY_MARKING):
+                        case (LinearFeatureType.RoadwayMarking):
                             result += LoadLocalString(ref FeatureType, "LinearTypeMarking");
                             IMarkingType marking = NewComponent("Welririx.AssetManagement.Roadway.MarkingType") as IMarkingType;
                             if (marking != null)
@@ -360,13 +360,13 @@ namespace Welririx.AssetManagement
                         switch (roadwaytype)
                         {
                             case ("Element"):
-                                assetfail.AssetFeatureType = LinearFeatureType.ROADWAY_ELEMENT;
+                                assetfail.AssetFeatureType = LinearFeatureType.RoadwayElement;
                                 break;
                             case ("Lane"):
-                                assetfail.AssetFeatureType = LinearFeatureType.ROADWAY_LANE;
+                                assetfail.AssetFeatureType = LinearFeatureType.RoadwayLane;
                                 break;
                             case ("Marking"):
-                                assetfail.AssetFeatureType = LinearFeatureType.ROADWAY_MARKING;
+                                assetfail.AssetFeatureType = LinearFeatureType.RoadwayMarking;
                                 break;
                         }
                     }

@@ -5,16 +5,13 @@ namespace Welririx.AssetManagement.Roadway
     using Welririx.Core.Business;
 
     /// <summary>
-    /// The kind of roadway feature that a failure applies to. Both spellings name the same values.
+    /// The kind of roadway feature that a failure applies to.
     /// </summary>
     public enum LinearFeatureType
     {
         RoadwayElement = 1,
         RoadwayLane = 2,
-        RoadwayMarking = 3,
-        ROADWAY_ELEMENT = RoadwayElement,
-        ROADWAY_LANE = RoadwayLane,
-        ROADWAY_MARKING = RoadwayMarking
+        RoadwayMarking = 3
     }
 
     /// <summary>
