@@ -54,7 +54,7 @@ namespace Welririx.AssetManagement
                         bAdd = false;
                         if ((fail.ExpireDate == NullDefault.DateTimeDefault) || (fail.ExpireDate > ServerApplication.GetDateToday()))
                         {
-                            if (iAssetType > 1)
+                            if (iAssetType > (int)Welririx.Core.AssetType.System)
                             {
                                 if (fail.AssetFailures.Count == 0)
                                 {

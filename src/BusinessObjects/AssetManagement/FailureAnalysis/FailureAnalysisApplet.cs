@@ -17,9 +17,9 @@ namespace Welririx.AssetManagement
 		protected string SessionPopupSource { get { return VContext.InstanceId+"_SOURCE"; } }
 		public override Result InitView()
 		{
-			Result r = Result.Success;
-			r = SetViewPage(PagePath+"/FailureAnalysisCriteria.aspx");
-			return r;
+			Result retVal = Result.Success;
+			retVal = SetViewPage(PagePath+"/FailureAnalysisCriteria.aspx");
+			return retVal;
 		}
 		private const string m_GROUP = "AssetGroup";
 		private const string m_FAIL = "Failure";
@@ -49,13 +49,13 @@ namespace Welririx.AssetManagement
 				}
 				retVal = OnLoadAssetsGrid();
 				//Retrieve groups Failure history
-				ChartControl acc = (ChartControl)FindControl("cFailures");
-				BarChart test = new BarChart();
-				acc.Chart = test;
+				ChartControl chartControl = (ChartControl)FindControl("cFailures");
+				BarChart chart = new BarChart();
+				chartControl.Chart = chart;
 				BarChart.BarChartItem item = new BarChart.BarChartItem();
-				test.Items.Add(item);
+				chart.Items.Add(item);
 				BarChart.BarChartItem itemAssetFail = new BarChart.BarChartItem();
-				test.Items.Add(itemAssetFail);
+				chart.Items.Add(itemAssetFail);
 				string labelCode = "GroupFailures";
 				retVal += LoadLocalString(ref labelCode, "GroupFailures");
 				item.Label = labelCode;
@@ -77,19 +77,19 @@ namespace Welririx.AssetManagement
 						{
 							labelCode = "FailuresPerMonth";
 							retVal += LoadLocalString(ref labelCode, "FailuresPerMonth");
-							test.Title = labelCode;
+							chart.Title = labelCode;
 							for(int i = 0; i < ChartCount; i++)
 							{
 								itemAssetFail.Values.Add(0);
 								item.Values.Add(Converter.CastToDouble(arrGroupFail[i]));
 							}
-							test.SetMonthXLabels(start.Month, start.Year, 1, ChartCount, ServerApplication.SysConfig.Culture);
+							chart.SetMonthXLabels(start.Month, start.Year, 1, ChartCount, ServerApplication.SysConfig.Culture);
 						}
 						else
 						{
 							labelCode = "FailuresPerYear";
 							retVal += LoadLocalString(ref labelCode, "FailuresPerYear");
-							test.Title = labelCode;
+							chart.Title = labelCode;
 							//time interval between start/end date only to determine the length of the chart
 							DateTime startDate = new DateTime(start.Year,start.Month,1);
 							int ChartRange = end.Year - startDate.Year + 1;
@@ -124,7 +124,7 @@ namespace Welririx.AssetManagement
 								}//else
 								count++;
 							}//while
-							test.SetIntegerXLabels(start.Year, ChartRange, 1);
+							chart.SetIntegerXLabels(start.Year, ChartRange, 1);
 						}
 					}
 				}
@@ -185,8 +185,8 @@ namespace Welririx.AssetManagement
 			}
 			else
 			{	//get uom type
-				string uomDropDownBox = GetControlValue("ddbUOM").ToString();
-				if(uomDropDownBox == "Miles")
+				string uomType = GetControlValue("ddbUOM").ToString();
+				if(uomType == "Miles")
 				{
 					SaveStateValue(m_LENGTHUOM, 0.0001894);
 					Preferences[m_Pref_LengthUOM] = "Miles";
@@ -250,7 +250,7 @@ namespace Welririx.AssetManagement
 		{
 			Result retVal = Result.Success;
 			VContext.Session[SessionPopupSource] = VContext.SourceID;
-			retVal = CallChildApplet("Welririx.AssetManagement.FailureCodePopupApplet", new EventDelegate(OnFailureCodePopupClosed), 1,"");
+			retVal = CallChildApplet("Welririx.AssetManagement.FailureCodePopupApplet", new EventDelegate(OnFailureCodePopupClosed), (int)Welririx.Core.AssetType.System,"");
 			return retVal;
 		}
 
@@ -351,9 +351,7 @@ namespace Welririx.AssetManagement
 													{
 														if(ht.Contains(wMonth))
 														{
-															var monthCount = ht[wMonth];
-															monthCount=Converter.CastToInt(monthCount)+1;
-															ht[wMonth] = monthCount;
+															ht[wMonth] = Converter.CastToInt(ht[wMonth])+1;
 														}
 														countAssetWoFail = countAssetWoFail + 1;
 														break;
@@ -363,9 +361,7 @@ namespace Welririx.AssetManagement
 												{
 													if(ht.Contains(wMonth))
 													{
-														var monthCount = ht[wMonth];
-														monthCount=Converter.CastToInt(monthCount)+1;
-														ht[wMonth] = monthCount;
+														ht[wMonth] = Converter.CastToInt(ht[wMonth])+1;
 													}
 													countAssetWoFail = countAssetWoFail + 1;
 													break;
@@ -386,9 +382,7 @@ namespace Welririx.AssetManagement
 												{
 													if(ht.Contains(wMonth))
 													{
-														var monthCount = ht[wMonth];
-														monthCount=Converter.CastToInt(monthCount)+1;
-														ht[wMonth] = monthCount;
+														ht[wMonth] = Converter.CastToInt(ht[wMonth])+1;
 													}
 													countAssetWoFail = countAssetWoFail + 1;
 												}
@@ -397,9 +391,7 @@ namespace Welririx.AssetManagement
 											{
 												if(ht.Contains(wMonth))
 												{
-													var monthCount = ht[wMonth];
-													monthCount=Converter.CastToInt(monthCount)+1;
-													ht[wMonth] = monthCount;
+													ht[wMonth] = Converter.CastToInt(ht[wMonth])+1;
 												}
 												countAssetWoFail = countAssetWoFail + 1;
 											}
@@ -528,9 +520,7 @@ namespace Welririx.AssetManagement
 														{
 															if(htAsset.Contains(wMonth))
 															{
-																var monthCountAsset = htAsset[wMonth];
-																monthCountAsset=Converter.CastToInt(monthCountAsset)+1;
-																htAsset[wMonth] = monthCountAsset;
+																htAsset[wMonth] = Converter.CastToInt(htAsset[wMonth])+1;
 															}
 															break;
 														}
@@ -539,9 +529,7 @@ namespace Welririx.AssetManagement
 													{
 														if(ht.Contains(wMonth))
 														{
-															var monthCount = ht[wMonth];
-															monthCount=Converter.CastToInt(monthCount)+1;
-															ht[wMonth] = monthCount;
+															ht[wMonth] = Converter.CastToInt(ht[wMonth])+1;
 														}
 														break;
 													}
@@ -561,9 +549,7 @@ namespace Welririx.AssetManagement
 												{
 													if(htAsset.Contains(wMonth))
 													{
-														var monthCountAsset = htAsset[wMonth];
-														monthCountAsset=Converter.CastToInt(monthCountAsset)+1;
-														htAsset[wMonth] = monthCountAsset;
+														htAsset[wMonth] = Converter.CastToInt(htAsset[wMonth])+1;
 													}
 												}
 											}
@@ -571,9 +557,7 @@ namespace Welririx.AssetManagement
 											{
 												if(ht.Contains(wMonth))
 												{
-													var monthCount = ht[wMonth];
-													monthCount=Converter.CastToInt(monthCount)+1;
-													ht[wMonth] = monthCount;
+													ht[wMonth] = Converter.CastToInt(ht[wMonth])+1;
 												}
 											}
 										}
@@ -595,8 +579,7 @@ namespace Welririx.AssetManagement
 										{
 											FailCount = (Converter.CastToDouble(htAsset[tDt]) / (Length * lenuom));
 											FailCount = Math.Round(FailCount,4); //4 decimals
-											var yay = ht[tDt];
-											ht[tDt] = FailCount + Converter.CastToDouble(yay);
+											ht[tDt] = FailCount + Converter.CastToDouble(ht[tDt]);
 										}//if length
 									}
 									tempDt=tempDt.AddMonths(1);
@@ -639,8 +622,7 @@ namespace Welririx.AssetManagement
 			GridState gAssets = GetControlValue("gAssets") as GridState;
 			if (gAssets != null)
 			{
-				GridState.GridRowCollection rows = null;
-				rows = gAssets.SelectedRows;
+				GridState.GridRowCollection rows = gAssets.SelectedRows;
 				if (rows.Count == 1)
 				{
 					foreach (GridState.GridCell cell in rows[0].Cells)
@@ -660,12 +642,12 @@ namespace Welririx.AssetManagement
 				if(ArrLength == ArrAssetLength)
 				{
 					/* Group of Failures per month & year*/
-					BarChart test = new BarChart();
+					BarChart chart = new BarChart();
 
 					BarChart.BarChartItem item = new BarChart.BarChartItem();
-					test.Items.Add(item);
+					chart.Items.Add(item);
 					BarChart.BarChartItem itemAssetFail = new BarChart.BarChartItem();
-					test.Items.Add(itemAssetFail);
+					chart.Items.Add(itemAssetFail);
 
 					string labelCode = "";
 					retVal += LoadLocalString(ref labelCode, "GroupFailures");
@@ -677,19 +659,19 @@ namespace Welririx.AssetManagement
 					{
 						labelCode = "";
 						retVal += LoadLocalString(ref labelCode, "FailuresPerMonth");
-						test.Title = labelCode;
+						chart.Title = labelCode;
 						for(int i = 0; i < ArrAssetLength; i++)
 						{
 							itemAssetFail.Values.Add(Converter.CastToDouble(arrAsFail[i]));
 							item.Values.Add(Converter.CastToDouble(arrGrFail[i]));
 						}
-						test.SetMonthXLabels(start.Month, start.Year, 1, ArrAssetLength, ServerApplication.SysConfig.Culture);
+						chart.SetMonthXLabels(start.Month, start.Year, 1, ArrAssetLength, ServerApplication.SysConfig.Culture);
 					}
 					else
 					{
 						labelCode = "";
 						retVal += LoadLocalString(ref labelCode, "FailuresPerYear");
-						test.Title = labelCode;
+						chart.Title = labelCode;
 						//time interval between start/end date only to determine the length of the chart
 						DateTime startDate = new DateTime(start.Year,start.Month,1);
 						int ChartRange = end.Year - startDate.Year + 1;
@@ -727,9 +709,9 @@ namespace Welririx.AssetManagement
 							}//else
 							count++;
 						}//while
-						test.SetIntegerXLabels(start.Year, ChartRange, 1);
+						chart.SetIntegerXLabels(start.Year, ChartRange, 1);
 					}
-					retVal = Page.AddCommand(new CmdChartUpdate("cFailures",test));
+					retVal = Page.AddCommand(new CmdChartUpdate("cFailures",chart));
 				}//if arrayGrFail == arrAsFail
 			}
 			return retVal;

@@ -15,7 +15,7 @@ namespace Welririx.AssetManagement
 	/// </summary>
 	public class FailuresPerAssetApplet : Welririx.UI.Web.VisualApplet
 	{
-		private const string m_COMP = "Asset" ;
+		private const string m_ASSET = "Asset" ;
          
         private const string m_WORKORDER = "WorkOrder" ;
 
@@ -36,15 +36,15 @@ namespace Welririx.AssetManagement
         public Result InitView(int AssetKey, DateTime StartDate, DateTime EndDate, int FailDefnKey) 
         {
             Result result = Result.Success;    
-            IAsset asset = (IAsset)CompList.GetByID(m_COMP);
+            IAsset asset = (IAsset)CompList.GetByID(m_ASSET);
             if (asset != null)
             {
                 asset.AssetKey = AssetKey;
                 result = asset.LoadByKey();
             }  
-            IWorkOrderCollection newWOHelper = (IWorkOrderCollection)CompList.GetByID(m_WORKORDER); 
+            IWorkOrderCollection failureWorkOrders = (IWorkOrderCollection)CompList.GetByID(m_WORKORDER); 
             IWorkOrderCollection WOHelper = (IWorkOrderCollection) NewComponent("Welririx.WorkManagement.WorkOrderCollection"); 
-            if (newWOHelper != null && WOHelper != null)
+            if (failureWorkOrders != null && WOHelper != null)
             {
                 WOHelper.Asset = AssetKey;
                 WOHelper.IsAssetFailure = true;
@@ -68,7 +68,7 @@ namespace Welririx.AssetManagement
                                         if (wo == null)
                                             break;
                                         wo.CopyFrom(workOrder); 
-                                        result += newWOHelper.Add(wo); 
+                                        result += failureWorkOrders.Add(wo); 
                                         break;
                                     }
                                 }
@@ -80,7 +80,7 @@ namespace Welririx.AssetManagement
                                 if (newWo != null)
                                 {
                                     newWo.CopyFrom(workOrder); 
-                                    result += newWOHelper.Add(newWo); 
+                                    result += failureWorkOrders.Add(newWo); 
                                 } 
                             }
                         }
@@ -113,7 +113,7 @@ namespace Welririx.AssetManagement
                 /// Create helper Asset
 				IAsset assetHelper = (IAsset)NewComponent("Welririx.AssetManagement.Asset");
 				if (assetHelper != null) 
-					this.CompList.Add(assetHelper, m_COMP);
+					this.CompList.Add(assetHelper, m_ASSET);
 
 																 
                 /// Create helper WorkOrder Collection
